@@ -27,7 +27,10 @@ public class objectscript : MonoBehaviour
             transform.Rotate(0, 3, 0);
         }
         if (counter == 2) {
-            Door.GetComponent<Door>().keyfound = true;
+            if (Door.GetComponent<Door22>() != null)
+                Door.GetComponent<Door22>().keyfound = true;
+            else
+                Door.GetComponent<Door>().keyfound = true;
         }
 		
 	}
