@@ -90,7 +90,7 @@ public static class Host
             Load(SceneManager.requested);
     }
 
-    static IEnumerable<T> Active<T>() where T : Component =>
+    static List<T> Active<T>() where T : Component =>
         GameObject.all.Where(o => o.activeSelf).Select(o => o.GetComponent<T>()).Where(c => c != null).ToList();
 
     static IEnumerable<MonoBehaviour> Scripts() => GameObject.all.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList();
@@ -126,7 +126,7 @@ public static class Host
     /// <summary>Sends OnTriggerEnter2D / OnTriggerExit2D when two boxes, one a trigger, begin or end overlapping.</summary>
     static void Triggers()
     {
-        var boxes = Active<BoxCollider2D>().ToList();
+        var boxes = Active<BoxCollider2D>();
         var now = new HashSet<(Collider2D, Collider2D)>();
         for (int i = 0; i < boxes.Count; i++)
             for (int j = i + 1; j < boxes.Count; j++)
