@@ -79,8 +79,7 @@ public static class Host
     /// <summary>Calls a method of the scripts on an object, as a UI button or an animation event does.</summary>
     public static void Call(string objectName, string method)
     {
-        foreach (var script in GameObject.Find(objectName).GetComponents<MonoBehaviour>())
-            Invoke(script, method);
+        Send(GameObject.Find(objectName), method);
         LoadRequested();
     }
 
@@ -99,6 +98,12 @@ public static class Host
     {
         foreach (var script in Scripts())
             Invoke(script, message);
+    }
+
+    static void Send(GameObject target, string message, params object[] args)
+    {
+        foreach (var script in target.GetComponents<MonoBehaviour>())
+            Invoke(script, message, args);
     }
 
     /// <summary>Finds a message by name, private ones and those of base classes included.</summary>
@@ -136,17 +141,15 @@ public static class Host
         var left = touching.Except(now).ToList();
         touching = now;
         foreach (var (a, b) in left)
-            Pair(a, b, "OnTriggerExit2D");
+        {
+            Send(a.gameObject, "OnTriggerExit2D", b);
+            Send(b.gameObject, "OnTriggerExit2D", a);
+        }
         foreach (var (a, b) in entered)
-            Pair(a, b, "OnTriggerEnter2D");
-    }
-
-    static void Pair(Collider2D a, Collider2D b, string message)
-    {
-        foreach (var script in a.gameObject.GetComponents<MonoBehaviour>())
-            Invoke(script, message, b);
-        foreach (var script in b.gameObject.GetComponents<MonoBehaviour>())
-            Invoke(script, message, a);
+        {
+            Send(a.gameObject, "OnTriggerEnter2D", b);
+            Send(b.gameObject, "OnTriggerEnter2D", a);
+        }
     }
 
     static bool Overlap(BoxCollider2D a, BoxCollider2D b)
