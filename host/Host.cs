@@ -128,10 +128,10 @@ public static class Host
             ((FieldInfo)Member(script, name)).SetValue(script, value);
     }
 
-    /// <summary>Sends OnTriggerEnter2D / OnTriggerExit2D when two boxes, one a trigger, begin or end overlapping.</summary>
+    /// <summary>Sends OnTriggerEnter2D / OnTriggerExit2D when two enabled boxes, one a trigger, begin or end overlapping.</summary>
     static void Triggers()
     {
-        var boxes = Active<BoxCollider2D>();
+        var boxes = Active<BoxCollider2D>().Where(box => box.enabled).ToList();
         var now = new HashSet<(Collider2D, Collider2D)>();
         for (int i = 0; i < boxes.Count; i++)
             for (int j = i + 1; j < boxes.Count; j++)

@@ -90,7 +90,7 @@ public class Ghost : MonoBehaviour {
         // instead of destroying the ghost.
         if (Endgame)
         {
-            myrigidbody.velocity = new Vector2(myrigidbody.velocity.x, myrigidbody.velocity.y);
+            myrigidbody.velocity = new Vector2(0, 0);
             GetComponent<SpriteRenderer>().color = new Color(0,0,0,0);
             light.SetActive(false);
         }
@@ -180,8 +180,7 @@ public class Ghost : MonoBehaviour {
                     flip();
                     flipp = false;
                 }
-                // oni is checked with ==, so the decision runs only while it equals 5; the tick
-                // after a repeat sighting can carry it past 5.
+                // oni is checked with ==, so the decision runs only while it equals 5.
                 if (oni == 5 && EnemyInRange())
                 {
                     Alamat.SetActive(false);
@@ -195,6 +194,7 @@ public class Ghost : MonoBehaviour {
                 if (oni == 5 && EnemyInRange() == false)
                 {
                     did = false;
+                    oni = 0;
                     Alamat.SetActive(false);
                     movementspeed = 1.6f;
 

@@ -88,7 +88,7 @@ public class Ghost21 : MonoBehaviour {
         // Once the round ends the ghost is made invisible and its light turned off.
         if (Endgame)
         {
-            myrigidbody.velocity = new Vector2(myrigidbody.velocity.x, myrigidbody.velocity.y);
+            myrigidbody.velocity = new Vector2(0, 0);
             GetComponent<SpriteRenderer>().color = new Color(0,0,0,0);
             light.SetActive(false);
         }
@@ -186,6 +186,7 @@ public class Ghost21 : MonoBehaviour {
                 if (oni == 5 && EnemyInRange() == false)
                 {
                     did = false;
+                    oni = 0;
                     Alamat.SetActive(false);
                     movementspeed = 1.6f;
 

@@ -35,8 +35,7 @@ public class objectscript : MonoBehaviour
 		
 	}
     /// <summary>
-    /// Touching only hides the sprite, so walking through it again keeps incrementing counter
-    /// beyond 2.
+    /// Touching hides the sprite and turns off the collider, so the item counts once.
     /// </summary>
     void OnTriggerEnter2D(Collider2D collision)
     {
@@ -44,7 +43,7 @@ public class objectscript : MonoBehaviour
             counter++;
             canvasobject.SetActive(true);
             GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0);
-            
+            GetComponent<Collider2D>().enabled = false;
         }
     }
 }

@@ -32,6 +32,7 @@ public class objectscript2 : MonoBehaviour {
             // Otherobject must hold an objectscript; the door unlocks from that counter.
             Otherobject.GetComponent<objectscript>().counter++;
             GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0);
+            GetComponent<Collider2D>().enabled = false;
         }
     }
 }

@@ -157,6 +157,7 @@ namespace UnityEngine
     public class Collider2D : Component
     {
         public bool isTrigger;
+        public bool enabled = true;
     }
 
     public class BoxCollider2D : Collider2D

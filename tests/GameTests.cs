@@ -136,12 +136,23 @@ public class GameTests
 
         Host.Load("Lvl1");
         Host.Frames(45, KeyCode.RightArrow);
+        Host.Frames(20, KeyCode.LeftArrow);
+        Host.Frames(20, KeyCode.RightArrow);
         Host.Frames(25, KeyCode.DownArrow);
         Host.Frames(75, KeyCode.RightArrow);
         Host.Frames(25, KeyCode.UpArrow);
         Host.Frames(50, KeyCode.RightArrow);
         Assert.True(At("Bill").x > At("Door").x);
         Assert.False(Trigger("Door") || Get("Win").activeSelf || Get("Key2 panel").activeSelf);
+
+        Host.Load("Lvl1");
+        Host.Frames(25, KeyCode.DownArrow);
+        Host.Frames(90, KeyCode.RightArrow);
+        Host.Frames(25, KeyCode.UpArrow);
+        Host.Frames(25, KeyCode.DownArrow);
+        Host.Frames(25, KeyCode.UpArrow);
+        Assert.True(Get("Key2 panel").activeSelf);
+        Assert.False(Trigger("Door") || Get("Key1 panel").activeSelf);
     }
 
     [Fact]
@@ -174,16 +185,25 @@ public class GameTests
         Assert.True(Get("Gameover").activeSelf && Get("Bill").GetComponent<Player>().Endgame);
         Assert.Equal(1, Printed("sound: nani"));
 
-        Host.Load("Lvl1");
-        Host.Frames(90, KeyCode.UpArrow);
-        for (int i = 0; i < 500 && !Get("Alamat").activeSelf; i++)
-            Host.Frames(1);
-        Host.Frames(10, KeyCode.LeftArrow);
-        for (int i = 0; i < 50 && Get("Alamat").activeSelf; i++)
-            Host.Frames(1);
-        var velocity = Get("Ghost").GetComponent<Rigidbody2D>().velocity;
-        Assert.Equal((-1.6f, 0f), (velocity.x, velocity.y));
-        Assert.False(Get("Alamat").activeSelf || Get("Gameover").activeSelf);
+        foreach (var (level, ghost) in new[] { ("Lvl1", "Ghost"), ("Lvl2", "Ghost21") })
+        {
+            Host.Load(level);
+            Host.Frames(90, KeyCode.UpArrow);
+            for (int i = 0; i < 500 && !Get("Alamat").activeSelf; i++)
+                Host.Frames(1);
+            Host.Frames(10, KeyCode.LeftArrow);
+            for (int i = 0; i < 50 && Get("Alamat").activeSelf; i++)
+                Host.Frames(1);
+            var velocity = Get(ghost).GetComponent<Rigidbody2D>().velocity;
+            Assert.Equal((-1.6f, 0f), (velocity.x, velocity.y));
+            Assert.False(Get("Alamat").activeSelf || Get("Gameover").activeSelf);
+            for (int i = 0; i < 100 && !Get("Alamat").activeSelf; i++)
+                Host.Frames(1);
+            seenAt = At(ghost);
+            Host.Frames(20);
+            Assert.Equal(seenAt, At(ghost));
+            Assert.True(Get("Alamat").activeSelf);
+        }
     }
 
     [Fact]
