@@ -44,6 +44,7 @@ public class objectscript : MonoBehaviour
             canvasobject.SetActive(true);
             GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0);
             GetComponent<Collider2D>().enabled = false;
+            
         }
     }
 }
