@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Level-one player: moves with arrow/WASD input, sprints with Left Shift on stamina ghovat (0 to
+/// Level-one player: moves with arrow/WASD input, sprints with Left Shift on stamina (0 to
 /// 100) and faces its flashlight toward the last direction.
 /// </summary>
 public class Player : MonoBehaviour {
@@ -15,10 +15,10 @@ public class Player : MonoBehaviour {
     private bool keybutton = true;
     public bool Endgame = false;
     public UnityEngine.UI.Slider sld;
-    int ghovat=100;
+    int stamina=100;
     float limit = 0.15f;
     public AudioSource myaudiosource;
-    public static bool harek;
+    public static bool moving;
     public AudioClip walk;
     float timer;
     int tmp=0;
@@ -37,12 +37,12 @@ public class Player : MonoBehaviour {
         if (Endgame == false)
         {
             // Base speed resets every frame; sprinting raises it below for this frame only.
-            sld.value = ghovat;
+            sld.value = stamina;
             movementspeed = 2f;
 
 
             // At 10 or less stamina Shift still drains it but no longer gives extra speed.
-            if (Input.GetKey(KeyCode.LeftShift) && ghovat <= 10 && ghovat > 0)
+            if (Input.GetKey(KeyCode.LeftShift) && stamina <= 10 && stamina > 0)
             {
                 timer += Time.deltaTime;
                 // limit2 of 0.01 s drains one point per frame at most, so 100 points last about
@@ -51,21 +51,21 @@ public class Player : MonoBehaviour {
                 {
                     // (int)timer is 0 for ticks under a second, so tmp rarely changes.
                     tmp = tmp + (int)timer;
-                    ghovat = ghovat - 1;
-                    sld.value = ghovat;
+                    stamina = stamina - 1;
+                    sld.value = stamina;
                     timer = 0;
                 }
 
             }
 
             // Above 10 stamina Shift drains one point per tick and doubles the speed to 4.
-            if (Input.GetKey(KeyCode.LeftShift) && ghovat > 10)
+            if (Input.GetKey(KeyCode.LeftShift) && stamina > 10)
             {
                 timer += Time.deltaTime;
                 if (timer >= limit2)
                 {
                     tmp = tmp + (int)timer;
-                    ghovat = ghovat - 1;
+                    stamina = stamina - 1;
                     timer = 0;
                 }
 
@@ -79,9 +79,9 @@ public class Player : MonoBehaviour {
                 if (timer >= limit)
                 {
                     tmp = tmp + (int)timer;
-                    if (ghovat < 100)
+                    if (stamina < 100)
                     {
-                        ghovat = ghovat + 1;
+                        stamina = stamina + 1;
                     }
                     timer = 0;
                 }
@@ -89,9 +89,9 @@ public class Player : MonoBehaviour {
         }
         else
         {
-            // harek is static and shared with the camera shake; clearing it stops shaking after
+            // moving is static and shared with the camera shake; clearing it stops shaking after
             // the round ends.
-            harek = false;
+            moving = false;
         }
     }
     private void FixedUpdate()
@@ -174,8 +174,8 @@ public class Player : MonoBehaviour {
                     myanimator.SetBool("Upstay", false);
                     myanimator.SetBool("Downstay", false);
                 }
-                // harek tells ShakeBehavior whether the player is moving.
-                harek = false;
+                // moving tells ShakeBehavior whether the player is moving.
+                moving = false;
 
             }
 
@@ -185,7 +185,7 @@ public class Player : MonoBehaviour {
                 myanimator.SetBool("Rightstay", false);
                 myanimator.SetBool("Upstay", false);
                 myanimator.SetBool("Downstay", false);
-                harek = true;
+                moving = true;
 
             }
         }

@@ -40,9 +40,9 @@ public class ShakeBehavior : MonoBehaviour
     // Update is called once per frame
     void Update () {
 
-        // Both player classes' static harek flags are read, so one component works on either
+        // Both player classes' static moving flags are read, so one component works on either
         // level.
-        if (Player2.harek == true || Player.harek == true)
+        if (Player2.moving == true || Player.moving == true)
         {
             float value = Random.Range(-0.25f, 0.25f);
             cmp.transform.Rotate(0, 0, value);

@@ -46,10 +46,10 @@ public class GameTests
             Assert.Equal(start.y + dy * 10 * 2 * Host.Step, At("Bill").y, 3);
             Assert.Equal(new[] { pose }, new[] { "Right", "Left", "Up", "Down" }.Where(p => Anim("Bill", p)));
             Assert.Equal(lightX, light.localPosition.x);
-            Assert.True(Player.harek);
+            Assert.True(Player.moving);
             Host.Frames(1);
             Assert.Equal(new[] { pose + "stay" }, new[] { "Rightstay", "Leftstay", "Upstay", "Downstay" }.Where(p => Anim("Bill", p)));
-            Assert.False(Player.harek);
+            Assert.False(Player.moving);
         }
     }
 
