@@ -31,8 +31,8 @@ public class Ghost : MonoBehaviour {
     public GameObject Alamat;
     public AudioSource ghostaudiosource;
     public AudioClip nani;
-    private int oni=0;
-    private bool did=false;
+    private int noticeticks=0;
+    private bool noticing=false;
     private float timer=0;
     private float limit = 0.1f;
     private bool onam = false;
@@ -99,22 +99,22 @@ public class Ghost : MonoBehaviour {
             // Spotting the player freezes the ghost and starts the noticing count.
             if (EnemyInRange() && !chase)
             {
-                did = true;
+                noticing = true;
                 movementspeed = 0;
             }
-            // oni counts 0.1 s ticks while noticing; at 5 ticks (about half a second) the ghost
-            // decides to chase or resume.
-            if (did)
+            // noticeticks counts 0.1 s ticks while noticing; at 5 ticks (about half a second) the
+            // ghost decides to chase or resume.
+            if (noticing)
             {
                 Alamat.SetActive(true);
                 timer += Time.deltaTime;
                 if (timer >= limit)
                 {
-                    oni = oni + 1;
+                    noticeticks = noticeticks + 1;
                     
                     timer = 0;
                 }
-                Debug.Log(oni);
+                Debug.Log(noticeticks);
 
             }
             // Chase moves straight toward the enemy on x and y each frame and checks for a catch
@@ -180,8 +180,8 @@ public class Ghost : MonoBehaviour {
                     flip();
                     flipp = false;
                 }
-                // oni is checked with ==, so the decision runs only while it equals 5.
-                if (oni == 5 && EnemyInRange())
+                // noticeticks is checked with ==, so the decision runs only while it equals 5.
+                if (noticeticks == 5 && EnemyInRange())
                 {
                     Alamat.SetActive(false);
                     movementspeed = 1.6f;
@@ -191,10 +191,10 @@ public class Ghost : MonoBehaviour {
                 }
                 // Player left the sight circles during the pause: resume patrol at the same speed
                 // without chasing.
-                if (oni == 5 && EnemyInRange() == false)
+                if (noticeticks == 5 && EnemyInRange() == false)
                 {
-                    did = false;
-                    oni = 0;
+                    noticing = false;
+                    noticeticks = 0;
                     Alamat.SetActive(false);
                     movementspeed = 1.6f;
 
@@ -251,7 +251,7 @@ public class Ghost : MonoBehaviour {
     /// </summary>
     private void FixedUpdate()
     {
-        if (did)
+        if (noticing)
         {
             if (playonce)
             {

@@ -31,8 +31,8 @@ public class Ghost21 : MonoBehaviour {
     public GameObject Alamat;
     public AudioSource ghostaudiosource;
     public AudioClip nani;
-    private int oni=0;
-    private bool did=false;
+    private int noticeticks=0;
+    private bool noticing=false;
     private float timer=0;
     private float limit = 0.1f;
     private bool onam = false;
@@ -97,20 +97,20 @@ public class Ghost21 : MonoBehaviour {
             // Sighting while not chasing freezes the ghost and begins the 0.1 s tick count.
             if (EnemyInRange() && !chase)
             {
-                did = true;
+                noticing = true;
                 movementspeed = 0;
             }
-            if (did)
+            if (noticing)
             {
                 Alamat.SetActive(true);
                 timer += Time.deltaTime;
                 if (timer >= limit)
                 {
-                    oni = oni + 1;
+                    noticeticks = noticeticks + 1;
                     
                     timer = 0;
                 }
-                Debug.Log(oni);
+                Debug.Log(noticeticks);
 
             }
             // Chasing steers on both axes toward the enemy and tests for a catch each frame.
@@ -174,7 +174,7 @@ public class Ghost21 : MonoBehaviour {
                     flipp = false;
                 }
                 // After 5 ticks, still seeing the player starts the chase at speed 1.6.
-                if (oni == 5 && EnemyInRange())
+                if (noticeticks == 5 && EnemyInRange())
                 {
                     Alamat.SetActive(false);
                     movementspeed = 1.6f;
@@ -183,10 +183,10 @@ public class Ghost21 : MonoBehaviour {
 
                 }
                 // After 5 ticks without sight, the ghost resumes patrol and can notice again.
-                if (oni == 5 && EnemyInRange() == false)
+                if (noticeticks == 5 && EnemyInRange() == false)
                 {
-                    did = false;
-                    oni = 0;
+                    noticing = false;
+                    noticeticks = 0;
                     Alamat.SetActive(false);
                     movementspeed = 1.6f;
 
@@ -241,7 +241,7 @@ public class Ghost21 : MonoBehaviour {
     /// </summary>
     private void FixedUpdate()
     {
-        if (did)
+        if (noticing)
         {
             if (playonce)
             {
