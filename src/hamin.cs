@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class hamin : MonoBehaviour {
 
-    private int ham =0;
+    private int seconds =0;
     private float timer;
     float limit=1;
 	// Use this for initialization
@@ -18,11 +18,11 @@ public class hamin : MonoBehaviour {
         timer += Time.deltaTime;
         if (timer >= limit) {
             timer = 0;
-            ham++;
+            seconds++;
         }
-        // Exact equality fires once per second-tick; ham keeps growing afterward, so the load is
-        // requested on frames where ham is 12.
-        if (ham == 12) {
+        // Exact equality fires once per second-tick; seconds keeps growing afterward, so the load
+        // is requested on frames where seconds is 12.
+        if (seconds == 12) {
             SceneManager.LoadScene("Lvl1");
         }
 	}
