@@ -9,7 +9,7 @@ public class Door21 : MonoBehaviour
     public BoxCollider2D mbc;
     public Animator myanimator;
     public bool keyfound;
-    int i;
+    int opened;
     public GameObject gamecenter;
     public GameObject ghost;
     public GameObject Bill;
@@ -25,12 +25,12 @@ public class Door21 : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
     {
-        // i makes the unlock run only on the first frame keyfound is true.
-        if (i == 0 && keyfound == true) {
+        // opened makes the unlock run only on the first frame keyfound is true.
+        if (opened == 0 && keyfound == true) {
             mbc.GetComponent<BoxCollider2D>().isTrigger = true;
             myanimator.SetBool("Open", true);
             transform.position = new Vector3(transform.position.x, transform.position.y, 1.1f);
-            i = 1;
+            opened = 1;
         }
 
     }
