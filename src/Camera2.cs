@@ -12,7 +12,7 @@ public class Camera2 : MonoBehaviour {
     private float xmin;
     [SerializeField]
     private float ymin;
-    float a = 2f;
+    float xoffset = 2f;
     private Transform target;
 
 
@@ -27,6 +27,6 @@ public class Camera2 : MonoBehaviour {
     void LateUpdate()
     {
         // Clamp keeps the view inside xmin..xmax and ymin..ymax; z is kept unchanged.
-        transform.position = new Vector3(Mathf.Clamp(target.position.x+2 ,xmin ,xmax),Mathf.Clamp(target.position.y,ymin,ymax),transform.position.z);
+        transform.position = new Vector3(Mathf.Clamp(target.position.x+xoffset ,xmin ,xmax),Mathf.Clamp(target.position.y,ymin,ymax),transform.position.z);
     }
 }
