@@ -48,7 +48,7 @@ public class ShakeBehavior : MonoBehaviour
             cmp.transform.Rotate(0, 0, value);
             // Every 0.5 s a counter-rotation of twice the value is added to keep the sway from
             // drifting far.
-            biah(value*-1);
+            CounterSway(value*-1);
           
 
         }
@@ -58,11 +58,11 @@ public class ShakeBehavior : MonoBehaviour
             cmp.transform.rotation = Quaternion.Euler(0, 0, 0);
         }
     }
-        void biah(float ali) {
+        void CounterSway(float angle) {
             timer += Time.deltaTime;
             if (timer >= limit)
             {
-                cmp.transform.Rotate(0, 0, 2 * ali);
+                cmp.transform.Rotate(0, 0, 2 * angle);
                 timer = 0;
             }
         }
