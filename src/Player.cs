@@ -21,7 +21,6 @@ public class Player : MonoBehaviour {
     public static bool moving;
     public AudioClip walk;
     float timer;
-    int tmp=0;
     float limit2 = 0.01f;
     // Use this for initialization
     void Start () {
@@ -49,8 +48,6 @@ public class Player : MonoBehaviour {
                 // 100 frames of sprint.
                 if (timer >= limit2)
                 {
-                    // (int)timer is 0 for ticks under a second, so tmp rarely changes.
-                    tmp = tmp + (int)timer;
                     stamina = stamina - 1;
                     sld.value = stamina;
                     timer = 0;
@@ -64,7 +61,6 @@ public class Player : MonoBehaviour {
                 timer += Time.deltaTime;
                 if (timer >= limit2)
                 {
-                    tmp = tmp + (int)timer;
                     stamina = stamina - 1;
                     timer = 0;
                 }
@@ -78,7 +74,6 @@ public class Player : MonoBehaviour {
                 timer += Time.deltaTime;
                 if (timer >= limit)
                 {
-                    tmp = tmp + (int)timer;
                     if (stamina < 100)
                     {
                         stamina = stamina + 1;
