@@ -61,7 +61,7 @@ public class Ghost21 : MonoBehaviour {
             myanimator.SetBool("Left", true);
            
             light.transform.localPosition = new Vector3(-5.98f, -0.04f,0f);
-            light.transform.rotation= Quaternion.Euler(-0.199f, 58.294f, 0.323f); ;
+            light.transform.rotation= Quaternion.Euler(-0.199f, 58.294f, 0.323f);
         }
         direction *= -1;
        

@@ -188,7 +188,7 @@ public class Player : MonoBehaviour {
         {
             // After the round ends the player is hidden and muted rather than destroyed.
             light.SetActive(false);
-            GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0); ;
+            GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0);
             myaudiosource.mute = true;
         }
     }
