@@ -40,7 +40,7 @@ public class ShakeBehavior : MonoBehaviour
     // Update is called once per frame
     void Update () {
 
-        // Both player classes' static moving flags are read, so one component works on either
+        // Player2 inherits Player's static moving flag, so one component works on either
         // level.
         if (Player2.moving == true || Player.moving == true)
         {
